@@ -198,7 +198,7 @@ namespace AlvaTec
                         return new SaveGameData();
                     }
                     // Open the file.
-                    FileStream stream = File.Open(filenamePath, FileMode.Open);
+                    using FileStream stream = File.Open(filenamePath, FileMode.Open);
                     // Read the data from the file.
                     XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
                     ReturnData = (SaveGameData)serializer.Deserialize(stream);
@@ -312,7 +312,7 @@ namespace AlvaTec
                         return defaultdata;
                     }
                     // Open the file.
-                    FileStream stream = File.Open(filenamePath, FileMode.Open);
+                    using FileStream stream = File.Open(filenamePath, FileMode.Open);
                     // Read the data from the file.
                     XmlSerializer serializer = new XmlSerializer(typeof(HighScoreData));
                     ReturnData = (HighScoreData)serializer.Deserialize(stream);

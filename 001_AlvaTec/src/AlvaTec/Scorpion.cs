@@ -1,4 +1,4 @@
-using CMultiDict = AlvaTec.CMultiDict<AlvaTec.EntityType, AlvaTec.Behavior>;
+using CMultiDict = System.Collections.Generic.Dictionary<AlvaTec.EntityType, AlvaTec.Behaviors>;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 

@@ -57,10 +57,10 @@ namespace AlvaTec
         {
            
             Song song = content.Load<Song>("Sounds\\Pennsylvania Rose");
-            songList.Add(SongName.GameScreenMusic, song);
+            songList.Add(SongName.PenRose, song);
 
             song = content.Load<Song>("Sounds\\startScreen");
-            songList.Add(SongName.StartScreenMusic, song);
+            songList.Add(SongName.StartScreen, song);
 
             SoundEffect sEffect = content.Load<SoundEffect>("Sounds\\cowMooing");
             soundEffectList.Add(SoundEffectName.CowMooing, sEffect);

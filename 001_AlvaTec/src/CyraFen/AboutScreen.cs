@@ -48,7 +48,7 @@ namespace CyraFen
             SpriteBatch batch = ScreenManager.SpriteBatch;
             SpriteFont font = ScreenManager.Font;
             // Credit text uses the screen's transition alpha so it fades in and out with the menu.
-            Color color = new Color(255, 255, 255, TransitionAlpha);
+            Color color = new Color((byte)255, (byte)255, (byte)255, TransitionAlpha);
             batch.Begin();
             batch.DrawString(font, "Programming: Jordan Rivers",new Vector2(380,400),color);
             batch.DrawString(font, "Art: Jordan Rivers", new Vector2(380, 440), color);

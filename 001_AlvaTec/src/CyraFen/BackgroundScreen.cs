@@ -48,7 +48,7 @@ namespace CyraFen
             Rectangle fullscreen = new Rectangle(0, 0, viewport.Width, viewport.Height);
 
             byte fade = TransitionAlpha;
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.FrontToBack, SaveStateMode.None, AlvaTec.Camera2D.Instance.TitleSafeMatrix);  //using the title safe matrix so that we crop everything to fit on an old television
+            spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.AlphaBlend, null, null, null, null, AlvaTec.Camera2D.Instance.TitleSafeMatrix);  //using the title safe matrix so that we crop everything to fit on an old television
 
             // The fade goes into the RGB channels, so the image darkens toward black instead of
             // turning transparent.

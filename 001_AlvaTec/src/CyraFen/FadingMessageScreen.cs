@@ -106,7 +106,7 @@ namespace CyraFen
 
             // Text alpha follows the transition, so the text fades in and out along with the
             // dimming.
-            Color messageColor = new Color(255, 255, 255, TransitionAlpha);
+            Color messageColor = new Color((byte)255, (byte)255, (byte)255, TransitionAlpha);
             spriteBatch.Begin();
 
             // Draw message text.

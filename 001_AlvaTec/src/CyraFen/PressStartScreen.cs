@@ -48,7 +48,7 @@ namespace CyraFen
             // Selection fires from HandleInput after playerIndex1 has been set, so loading here
             // sees the chosen player.
             LevelManager.LoadHighScores();
-            AlvaTec.SoundManager.getInstance().playSong(MyDataTypes.SongName.MenuMusic, false);
+            AlvaTec.SoundManager.getInstance().playSong(MyDataTypes.SongName.StartScreen, false);
             // The main menu is added before this screen removes itself.
             ScreenManager.AddScreen(new MainMenuScreen());
             ScreenManager.RemoveScreen(this);

@@ -61,7 +61,7 @@ namespace CyraFen
             Color tintColor;
 
             if (ScreenState == ScreenState.TransitionOff)
-                tintColor = new Color(255, 255, 255, TransitionAlpha);
+                tintColor = new Color((byte)255, (byte)255, (byte)255, TransitionAlpha);
             else
                 tintColor = Color.White;
 

@@ -82,6 +82,9 @@ namespace CyraFen
                     ScreenManager.AddScreen(new BackgroundScreen());
                     ScreenManager.AddScreen(new MainMenuScreen());
                 }
+                // Saved once the level is advanced or reset, so the next "Play Game" goes on
+                // from here.
+                LevelManager.SaveGame();
                 BaddyManager.getInstance().clearLists();
                 Camera2D.Instance.reset();
 
@@ -132,7 +135,7 @@ namespace CyraFen
         /// </summary>
         public override void Draw(GameTime gameTime)
         {
-            Color color = new Color(255, 255, 255,
+            Color color = new Color((byte)255, (byte)255, (byte)255,
                                             Math.Min((byte)255, TransitionAlpha));
 
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
