@@ -10,9 +10,9 @@ using MyDataTypes;
 namespace AlvaTec
 {
     /// <summary>
-    /// The play screen. It loads the level named by the saved game, runs the herds, the horse, the
-    /// baddies, the dynamite and the scenery while it is the active screen, and hands over to the
-    /// tally once the camera has travelled the level's DistanceToWin.
+    /// The play screen. Once added, it loads the level named by the saved game; it runs the herds,
+    /// the horse, the baddies, the dynamite and the scenery while it is the active screen, and hands
+    /// over to the tally once the camera has travelled the level's DistanceToWin.
     /// </summary>
     class CattleCrashers : GameScreen
     {
@@ -35,13 +35,6 @@ namespace AlvaTec
         private Texture2D dynamiteTex;
         private Texture2D explosionTex;
         private Curve dynamitePath;
-
-        /// <summary>
-        /// Nothing is loaded here; LoadContent loads the level once the screen is added.
-        /// </summary>
-        public CattleCrashers()
-        {
-        }
 
         /// <summary>
         /// Uses the game's ContentManager, because BaddyManager keeps its templates across levels.
@@ -138,8 +131,9 @@ namespace AlvaTec
 
             List<Entity> others = new List<Entity>(dynamite);
             others.Add(horse);
-            cowHerd.Update(gameTime, bullHerd, others.ToArray());
-            bullHerd.Update(gameTime, cowHerd, others.ToArray());
+            Entity[] seen = others.ToArray();
+            cowHerd.Update(gameTime, bullHerd, seen);
+            bullHerd.Update(gameTime, cowHerd, seen);
 
             BaddyManager.getInstance().Update(gameTime);
 
