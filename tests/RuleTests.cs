@@ -225,6 +225,8 @@ namespace Tests
             Assert.False(Camera2D.Instance.onScreen(new Vector2(99.5f, 0)));
             Assert.True(Camera2D.Instance.onScreen(NewCow(100 - 31, 400, Vector2.UnitX)));
             Assert.False(Camera2D.Instance.onScreen(NewCow(100 - 33, 400, Vector2.UnitX)));
+            Assert.True(Camera2D.Instance.atWestScreenEdge(NewCow(100, 400, Vector2.UnitX)));
+            Assert.False(Camera2D.Instance.atWestScreenEdge(NewCow(640, 400, Vector2.UnitX)));
 
             for (int i = 0; i < 10; i++)
                 Camera2D.Instance.update(new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(1)));
@@ -364,6 +366,12 @@ namespace Tests
             backgrounds.Update(frame);
             Assert.Equal(new float[] { 640, 1280, 1920, 2560 }, tiles(2));
             Assert.Equal(new float[] { 0, 640, 1280, 1920 }, tiles(1));
+
+            BackgroundManager single = new BackgroundManager();
+            single.LoadGraphicsContent(game.Game.Content, new Level { Backgrounds = new List<Background> { new Background { File = "backgrounds\\mesa", Speed = 1, Repeats = false } } });
+            Camera2D.Instance.translate(-700, 0, 0);
+            single.Update(frame);
+            Assert.Equal(1280, GameFixture.Field<Vector2>(GameFixture.Field<IEnumerable>(GameFixture.Field<IList>(single, "bgSeries")[0], "nodes").Cast<object>().Single(), "position").X);
         }
 
         [Fact]
@@ -390,8 +398,13 @@ namespace Tests
 
             weed.resetTumbleWeed();
             Assert.Equal(1280 + 48, weed.Location.X);
+            List<float> heights = new List<float>();
             for (int i = 0; i < 120; i++)
+            {
                 weed.Update(frame);
+                heights.Add(weed.Location.Y);
+            }
+            Assert.True(heights.Skip(60).Max() - heights.Skip(60).Min() > 20);
             Assert.True(weed.Location.X < 1280 + 24);
             Assert.True(weed.Alive);
 

@@ -80,8 +80,8 @@ namespace AlvaTec
                 // last tile. Only one tile moves per Update.
                 if(first.position.X - Camera2D.Instance.westScreenEdge()*speed <= -first.texture.Width)
                 {
-                    nodes.RemoveFirst();
                     first.position = new Vector2(nodes.Last<bgItem>().position.X + nodes.Last<bgItem>().texture.Width, position.Y);
+                    nodes.RemoveFirst();
                     nodes.AddLast(first);
                 }
             }

@@ -126,7 +126,7 @@ namespace AlvaTec
 
         public bool atWestScreenEdge(Entity entity)
         {
-            if (entity.Location.X >= (0 - Matrix.Translation.X))
+            if (entity.Location.X <= (0 - Matrix.Translation.X))
             {
                 return true;
             }

@@ -78,10 +78,10 @@ namespace AlvaTec
         static bool HighScoreSaveRequested = false;
         static bool HighScoreLoadRequested = false;
         /// <summary>
-        /// One handle is shared by all four request kinds. Each start overwrites it, and Update
-        /// reads it for whichever flag it finds set.
+        /// One handle per request kind, so requests started in the same frame each complete with
+        /// their own selection.
         /// </summary>
-        static IAsyncResult result;
+        static IAsyncResult gameSaveResult, gameLoadResult, highScoreSaveResult, highScoreLoadResult;
 
         /// <summary>
         /// Start the process of deciding where to load the game from
@@ -93,7 +93,7 @@ namespace AlvaTec
             if (!Guide.IsVisible && !GameLoadRequested)
             {
                 GameLoadRequested = true;
-                result = Guide.BeginShowStorageDeviceSelector(playerIndex1, null, null);
+                gameLoadResult = Guide.BeginShowStorageDeviceSelector(playerIndex1, null, null);
             }
         }
 
@@ -105,7 +105,7 @@ namespace AlvaTec
             if (!Guide.IsVisible && !GameSaveRequested)
             {
                 GameSaveRequested = true;
-                result = Guide.BeginShowStorageDeviceSelector(playerIndex1, null, null);
+                gameSaveResult = Guide.BeginShowStorageDeviceSelector(playerIndex1, null, null);
             }
         }
 
@@ -117,7 +117,7 @@ namespace AlvaTec
             if (!Guide.IsVisible && !HighScoreLoadRequested)
             {
                 HighScoreLoadRequested = true;
-                result = Guide.BeginShowStorageDeviceSelector(playerIndex1, null, null);
+                highScoreLoadResult = Guide.BeginShowStorageDeviceSelector(playerIndex1, null, null);
                 // Starting a high-score load also replaces SaveGameData with a fresh instance.
                 SaveGameData = new SaveGameData();   
             }
@@ -131,7 +131,7 @@ namespace AlvaTec
             if (!Guide.IsVisible && !HighScoreSaveRequested)
             {
                 HighScoreSaveRequested = true;
-                result = Guide.BeginShowStorageDeviceSelector(playerIndex1, null, null);
+                highScoreSaveResult = Guide.BeginShowStorageDeviceSelector(playerIndex1, null, null);
             }
         }
 
@@ -145,30 +145,30 @@ namespace AlvaTec
             // EndShowStorageDeviceSelector gives null when the player cancels. In that case, or if
             // the device is disconnected, nothing is read or written, but the flag is still
             // cleared.
-            if (GameSaveRequested && result.IsCompleted)
+            if (GameSaveRequested && gameSaveResult.IsCompleted)
             {
-                StorageDevice device = Guide.EndShowStorageDeviceSelector(result);
+                StorageDevice device = Guide.EndShowStorageDeviceSelector(gameSaveResult);
                 if (device != null && device.IsConnected) 
                     DoSaveGame(device);
                 GameSaveRequested = false;
             }
-            else if (GameLoadRequested && result.IsCompleted)
+            else if (GameLoadRequested && gameLoadResult.IsCompleted)
             {
-                StorageDevice device = Guide.EndShowStorageDeviceSelector(result);
+                StorageDevice device = Guide.EndShowStorageDeviceSelector(gameLoadResult);
                 if (device != null && device.IsConnected)
                     SaveGameData = DoLoadGame(device);
                 GameLoadRequested = false;
             }
-            else if (HighScoreSaveRequested && result.IsCompleted)
+            else if (HighScoreSaveRequested && highScoreSaveResult.IsCompleted)
             {
-                StorageDevice device = Guide.EndShowStorageDeviceSelector(result);
+                StorageDevice device = Guide.EndShowStorageDeviceSelector(highScoreSaveResult);
                 if (device != null && device.IsConnected)
                     SaveHighScores(device);
                 HighScoreSaveRequested = false;
             }
-            else if (HighScoreLoadRequested && result.IsCompleted)
+            else if (HighScoreLoadRequested && highScoreLoadResult.IsCompleted)
             {
-                StorageDevice device = Guide.EndShowStorageDeviceSelector(result);
+                StorageDevice device = Guide.EndShowStorageDeviceSelector(highScoreLoadResult);
                 if (device != null && device.IsConnected)
                     HighScoreData = LoadHighScores(device);
                 HighScoreLoadRequested = false;
@@ -228,7 +228,7 @@ namespace AlvaTec
                     // Add the filename onto the device path.
                     string filenamePath = Path.Combine(container.Path, "savegame.sav");
                     // Open the file.
-                    FileStream stream = File.Open(filenamePath, FileMode.Create);
+                    using FileStream stream = File.Open(filenamePath, FileMode.Create);
                     // Write the data to the file.
                     XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
                     serializer.Serialize(stream, data);
@@ -256,7 +256,7 @@ namespace AlvaTec
                     // Add the filename onto the device path.
                     string filenamePath = Path.Combine(container.Path, HighScoresFilename);
                     // Open the file.
-                    FileStream stream = File.Open(filenamePath, FileMode.Create);
+                    using FileStream stream = File.Open(filenamePath, FileMode.Create);
                     // Write the data to the file.
                     XmlSerializer serializer = new XmlSerializer(typeof(HighScoreData));
                     serializer.Serialize(stream, data);

@@ -24,6 +24,11 @@ namespace AlvaTec
 
         private float speed;
 
+        /// <summary>
+        /// Milliseconds rolled, the point sampled on the bounce curve.
+        /// </summary>
+        private float pathTime;
+
         protected Curve path;
 
         public void LoadContent(ContentManager content, string file)
@@ -56,9 +61,10 @@ namespace AlvaTec
             if (alive)
             {
 
-                // The curve is sampled at this frame's delta in ms and scaled by CURVE_AMPLIFY,
+                // The curve is sampled at the time rolled so far in ms and scaled by CURVE_AMPLIFY,
                 // measured from the fixed start Y.
-                curLocation.Y = startLocation.Y + path.Evaluate(deltaTime) * CURVE_AMPLIFY;
+                pathTime += deltaTime;
+                curLocation.Y = startLocation.Y + path.Evaluate(pathTime) * CURVE_AMPLIFY;
                 // Speed is in px/s. At 50 px/s a 16 ms frame moves it 0.8 px left.
                 curLocation.X -= deltaTime * speed / 1000.0f;
 

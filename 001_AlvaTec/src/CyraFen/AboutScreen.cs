@@ -14,6 +14,7 @@ namespace CyraFen
     /// </summary>
     class AboutScreen : MenuScreen
     {
+        ContentManager content;
         SpriteFont hudFont;
 
         public AboutScreen()
@@ -36,9 +37,14 @@ namespace CyraFen
 
         public override void LoadContent()
         {
-            ContentManager content = new ContentManager(ScreenManager.Game.Services, "Content");
+            content = new ContentManager(ScreenManager.Game.Services, "Content");
             hudFont = content.Load<SpriteFont>("HUDFont");
             base.LoadContent();
+        }
+
+        public override void UnloadContent()
+        {
+            content.Unload();
         }
 
         public override void Draw(GameTime gameTime)
