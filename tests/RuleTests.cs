@@ -354,24 +354,23 @@ namespace Tests
         {
             CattleCrashers play = game.StartLevel(1);
             BackgroundManager backgrounds = GameFixture.Field<BackgroundManager>(play, "backgroundManager");
-            IList series = GameFixture.Field<IList>(backgrounds, "bgSeries");
-            Func<int, float[]> tiles = i => GameFixture.Field<IEnumerable>(series[i], "nodes").Cast<object>()
+            Func<BackgroundManager, int, float[]> tiles = (manager, i) => GameFixture.Field<IEnumerable>(GameFixture.Field<IList>(manager, "bgSeries")[i], "nodes").Cast<object>()
                 .Select(node => GameFixture.Field<Vector2>(node, "position").X).ToArray();
 
-            Assert.Single(tiles(0));
-            Assert.Equal(new float[] { 0, 640, 1280, 1920 }, tiles(2));
+            Assert.Single(tiles(backgrounds, 0));
+            Assert.Equal(new float[] { 0, 640, 1280, 1920 }, tiles(backgrounds, 2));
 
             Camera2D.Instance.reset();
             Camera2D.Instance.translate(-700, 0, 0);
             backgrounds.Update(frame);
-            Assert.Equal(new float[] { 640, 1280, 1920, 2560 }, tiles(2));
-            Assert.Equal(new float[] { 0, 640, 1280, 1920 }, tiles(1));
+            Assert.Equal(new float[] { 640, 1280, 1920, 2560 }, tiles(backgrounds, 2));
+            Assert.Equal(new float[] { 0, 640, 1280, 1920 }, tiles(backgrounds, 1));
 
             BackgroundManager single = new BackgroundManager();
             single.LoadGraphicsContent(game.Game.Content, new Level { Backgrounds = new List<Background> { new Background { File = "backgrounds\\mesa", Speed = 1, Repeats = false } } });
             Camera2D.Instance.translate(-700, 0, 0);
             single.Update(frame);
-            Assert.Equal(1280, GameFixture.Field<Vector2>(GameFixture.Field<IEnumerable>(GameFixture.Field<IList>(single, "bgSeries")[0], "nodes").Cast<object>().Single(), "position").X);
+            Assert.Equal(new float[] { 1280 }, tiles(single, 0));
         }
 
         [Fact]
