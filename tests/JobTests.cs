@@ -189,7 +189,7 @@ namespace Tests
             Assert.False(scorpion.Alive);
             Assert.Equal(100, LevelManager.SaveGameData.Score);
             Assert.NotEmpty(GameFixture.Field<List<ScoreManager.ScoreData>>(ScoreManager.getInstance(), "dataList"));
-            Assert.NotEmpty(MecuryManager.Instance.explosionEffect.Particles);
+            Assert.NotEmpty(MercuryManager.Instance.explosionEffect.Particles);
         }
 
         [Fact]

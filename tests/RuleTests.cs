@@ -333,20 +333,20 @@ namespace Tests
         public void WeatherFallsOnlyWhileTheViewIsInsideItsMarker()
         {
             game.StartLevel(2);
-            Assert.False(MecuryManager.Instance.IsEffectDisplayed(MyDataTypes.Effect.Rain));
+            Assert.False(MercuryManager.Instance.IsEffectDisplayed(MyDataTypes.Effect.Rain));
 
             Camera2D.Instance.translate(-301, 0, 0);
             game.Step();
-            Assert.True(MecuryManager.Instance.IsEffectDisplayed(MyDataTypes.Effect.Rain));
-            Assert.False(MecuryManager.Instance.IsEffectDisplayed(MyDataTypes.Effect.Snow));
-            Assert.NotEmpty(MecuryManager.Instance.rainEffect.Particles);
+            Assert.True(MercuryManager.Instance.IsEffectDisplayed(MyDataTypes.Effect.Rain));
+            Assert.False(MercuryManager.Instance.IsEffectDisplayed(MyDataTypes.Effect.Snow));
+            Assert.NotEmpty(MercuryManager.Instance.rainEffect.Particles);
 
             Camera2D.Instance.translate(-900, 0, 0);
-            Assert.False(MecuryManager.Instance.IsEffectDisplayed(MyDataTypes.Effect.Rain));
+            Assert.False(MercuryManager.Instance.IsEffectDisplayed(MyDataTypes.Effect.Rain));
 
             game.StartLevel(5);
             Camera2D.Instance.translate(-100000, 0, 0);
-            Assert.True(MecuryManager.Instance.IsEffectDisplayed(MyDataTypes.Effect.SnowStorm));
+            Assert.True(MercuryManager.Instance.IsEffectDisplayed(MyDataTypes.Effect.SnowStorm));
         }
 
         [Fact]

@@ -53,8 +53,8 @@ namespace AlvaTec
             backgroundManager = new BackgroundManager();
             backgroundManager.LoadGraphicsContent(content, level);
 
-            MecuryManager.Instance.LoadContent(content);
-            MecuryManager.Instance.LoadLevel(level);
+            MercuryManager.Instance.LoadContent(content);
+            MercuryManager.Instance.LoadLevel(level);
 
             Curve baddyPath = content.Load<Curve>("Curves\\baddyPath");
             foreach (BaddyType type in Enum.GetValues(typeof(BaddyType)))
@@ -152,7 +152,7 @@ namespace AlvaTec
             tumbleWeed.Update(gameTime);
             objectHandler.Update(gameTime);
             backgroundManager.Update(gameTime);
-            MecuryManager.Instance.Update(gameTime);
+            MercuryManager.Instance.Update(gameTime);
             ScoreManager.getInstance().Update(gameTime);
             SoundManager.getInstance().Update(gameTime);
 
@@ -188,7 +188,7 @@ namespace AlvaTec
             ScoreManager.getInstance().Draw(spriteBatch, gameTime);
             spriteBatch.End();
 
-            MecuryManager.Instance.Draw(spriteBatch, gameTime);
+            MercuryManager.Instance.Draw(spriteBatch, gameTime);
         }
 
         /// <summary>

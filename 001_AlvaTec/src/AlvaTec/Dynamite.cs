@@ -83,7 +83,7 @@ namespace AlvaTec
                     scale = 0.0f;
                     rotation = 0.0f;
 
-                    MecuryManager.Instance.explosionEffect.Trigger(ref location);
+                    MercuryManager.Instance.explosionEffect.Trigger(ref location);
                     SoundManager.getInstance().playSoundEffect(SoundManager.SoundEffectName.Explosion);
                 }
                     // X follows distance in both branches, including the frame it explodes.
@@ -113,7 +113,7 @@ namespace AlvaTec
                     // left and up. This only runs between exploding and the next Update.
                     location.X += random.Next(-2, 2);
                     location.Y += random.Next(-2, 2);
-                    MecuryManager.Instance.explosionEffect.Trigger(location);
+                    MercuryManager.Instance.explosionEffect.Trigger(location);
                 }
 
             }

@@ -14,9 +14,9 @@ namespace AlvaTec
     /// Lazily created singleton that owns the particle effects and the current level's marker
     /// effects.
     /// </summary>
-    class MecuryManager
+    class MercuryManager
     {
-        private static MecuryManager instance = null;
+        private static MercuryManager instance = null;
 
         Renderer render { get; set; }
         public ParticleEffect explosionEffect { get; set; }
@@ -24,13 +24,13 @@ namespace AlvaTec
         public ParticleEffect snowEffect { get; set; }
         public ParticleEffect snowStormEffect { get; set; }
 
-        public static MecuryManager Instance
+        public static MercuryManager Instance
         {
             get
             {
                 if (instance == null)
                 {
-                    instance = new MecuryManager();
+                    instance = new MercuryManager();
                 }
                 return instance;
             }
@@ -38,7 +38,7 @@ namespace AlvaTec
 
         private List<MyDataTypes.MarkerEffect> markerEffects = new List<MyDataTypes.MarkerEffect>();
 
-        private MecuryManager()
+        private MercuryManager()
         {
         }
 
