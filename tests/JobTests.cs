@@ -85,7 +85,7 @@ namespace Tests
 
             game.Press(Keys.Down);
             game.Press(Keys.Enter);
-            game.Top<HighLevelScreen>();
+            game.Top<HighScoreScreen>();
             game.Press(Keys.Escape);
             game.Step(40);
             game.Press(Keys.Down);
@@ -118,7 +118,7 @@ namespace Tests
 
             game.Press(Keys.Down);
             game.Press(Keys.Enter);
-            Assert.Equal(new[] { "Ann: 900", "Bob: 400", "Back" }, GameFixture.Entries(game.Top<HighLevelScreen>()));
+            Assert.Equal(new[] { "Ann: 900", "Bob: 400", "Back" }, GameFixture.Entries(game.Top<HighScoreScreen>()));
 
             game.Press(Keys.Enter);
             game.Step(40);

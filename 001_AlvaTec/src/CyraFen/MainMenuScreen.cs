@@ -53,7 +53,7 @@ namespace CyraFen
 
         void HighScoresMenuEntrySelected(object sender, EventArgs e)
         {
-            ScreenManager.AddScreen(new HighLevelScreen());
+            ScreenManager.AddScreen(new HighScoreScreen());
         }
 
         void CreditsMenuEntrySelected(object sender, EventArgs e)

@@ -7,7 +7,7 @@ namespace CyraFen
     /// <summary>
     /// Menu screen that lists the high scores.
     /// </summary>
-    class HighLevelScreen : MenuScreen
+    class HighScoreScreen : MenuScreen
     {
        
         #region Initialization
@@ -17,7 +17,7 @@ namespace CyraFen
         /// <summary>
         /// Constructor.
         /// </summary>
-        public HighLevelScreen()
+        public HighScoreScreen()
             : base("High Scores")
         {
 
