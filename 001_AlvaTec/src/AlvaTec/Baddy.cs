@@ -63,7 +63,7 @@ namespace AlvaTec
 
         public override void Update(GameTime gameTime)
         {
-            float t = ((float)(gameTime.ElapsedGameTime.Milliseconds)/1000f);
+            float t = gameTime.ElapsedGameTime.Milliseconds / 1000f;
             Vector2 distance = (this.direction * this.moveSpeed) * t;
             this.location += distance;
             // Marking the animal not alive starts its fade-out in Animal.Draw instead of removing

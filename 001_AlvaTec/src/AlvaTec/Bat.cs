@@ -59,8 +59,7 @@ namespace AlvaTec
         public override void BuildBehaviors()
         {
             Behaviors dynamiteBehaviors = new Behaviors();
-            DestroyBehavior db = new DestroyBehavior(this);
-            dynamiteBehaviors.Add(db);
+            dynamiteBehaviors.Add(new DestroyBehavior(this));
 
             // ReactTo looks up this dictionary by the other entity's type; a type with no entry
             // here makes that lookup throw KeyNotFoundException.

@@ -65,8 +65,7 @@ namespace AlvaTec
             // (0,0) maps to (64,36) and (1280,720) maps to (1088,612).
             Matrix scale = Matrix.CreateScale(0.8f);
             Matrix translation = Matrix.CreateTranslation(titleSafeArea.Left, titleSafeArea.Top, 0);
-            Matrix trans = scale * translation;
-            TitleSafeMatrix = trans;
+            TitleSafeMatrix = scale * translation;
 
             origin = matrix.Translation;
             destination = matrix.Translation;

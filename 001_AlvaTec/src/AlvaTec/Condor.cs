@@ -62,8 +62,7 @@ namespace AlvaTec
         public override void BuildBehaviors()
         {
             Behaviors dynamiteBehaviors = new Behaviors();
-            DestroyBehavior db = new DestroyBehavior(this);
-            dynamiteBehaviors.Add(db);
+            dynamiteBehaviors.Add(new DestroyBehavior(this));
 
             // Dynamite is the only type given behaviors. ReactTo indexes this dictionary directly,
             // so an unregistered type throws KeyNotFoundException.

@@ -33,10 +33,10 @@ namespace AlvaTec
         public override void BuildBehaviors()
         {
             //ANIMAL BEHAVIOR INTERACTIONS
-            Behaviors bddynam = new Behaviors();
-            bddynam.Add(new DestroyBehavior(this));
+            Behaviors dynamiteBehaviors = new Behaviors();
+            dynamiteBehaviors.Add(new DestroyBehavior(this));
             // Dynamite is the only entity type registered with a behavior.
-            behaviors.Add(EntityType.Dynamite, bddynam);
+            behaviors.Add(EntityType.Dynamite, dynamiteBehaviors);
         }
 
         public override void ReactTo(Entity otherEntity, ref AIParameters AIparams)

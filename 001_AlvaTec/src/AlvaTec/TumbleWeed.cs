@@ -93,7 +93,7 @@ namespace AlvaTec
 
             else
             {
-                wait -= (int)deltaTime;
+                wait -= deltaTime;
 
                 if (wait <= 0)
                 {

@@ -27,8 +27,7 @@ namespace CyraFen
             Components.Add(screenManager);
             // The splash screen is the first screen on the stack.
             screenManager.AddScreen(new SplashScreen());
-            SafeAreaOverlay saoverlay = new SafeAreaOverlay(this);
-            Components.Add(saoverlay);
+            Components.Add(new SafeAreaOverlay(this));
         }
 
         

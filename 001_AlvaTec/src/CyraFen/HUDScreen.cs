@@ -60,11 +60,9 @@ namespace CyraFen
         {
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             SpriteFont font = ScreenManager.Font;
-            Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
 
             // Measured so the score text below can be centred on x = 785.
             Vector2 size = font.MeasureString(LevelManager.SaveGameData.Score.ToString());
-            Vector2 viewportSize = new Vector2(viewport.Width, viewport.Height);
             
 
 
@@ -79,7 +77,7 @@ namespace CyraFen
             // Progress marker: westScreenEdge / DistanceToWin picks a point between x 570 and 675.
             // At half the distance it sits at 622.5. Lerp is not clamped, so values past 1 move it
             // beyond 675.
-            spriteBatch.Draw(smallBull, new Vector2(MathHelper.Lerp(570f,675f,Camera2D.Instance.westScreenEdge() / LevelManager.DistanceToWin), (float)(25 + titleSafeArea.Top)), Color.White);
+            spriteBatch.Draw(smallBull, new Vector2(MathHelper.Lerp(570f,675f,Camera2D.Instance.westScreenEdge() / LevelManager.DistanceToWin), 25 + titleSafeArea.Top), Color.White);
 
             if (bullHerd != null)
             {

@@ -33,8 +33,7 @@ namespace CyraFen
             {
                 // Each score row is added as a menu entry, so it is shown with the same layout as
                 // the Back entry.
-                MenuEntry temp = new MenuEntry(highScoreData.PlayerName[i] + ": " + highScoreData.Score[i]);
-                MenuEntries.Add(temp);
+                MenuEntries.Add(new MenuEntry(highScoreData.PlayerName[i] + ": " + highScoreData.Score[i]));
             }
 
            // Add entries to the menu.
