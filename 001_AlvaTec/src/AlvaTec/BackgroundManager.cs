@@ -62,7 +62,7 @@ namespace AlvaTec
                 int repeatTimes = 1;
                 float currentX = 0; 
                 //We want to fill the screen, preferably with extra for when things wrap around.
-                if (repeats) repeatTimes = 1280 / BackgroundTextures[0].Width + 2;
+                if (repeats) repeatTimes = Camera2D.screenWidth / BackgroundTextures[0].Width + 2;
                 for (int i = 0; i < repeatTimes; i++)
                 {
                     // Tiles are laid edge to edge from x = 0, cycling through the loaded textures.
@@ -93,7 +93,7 @@ namespace AlvaTec
                     // Tiles are bottom-aligned to the 720-pixel screen height. The stored Y is not
                     // used for drawing.
                     spriteBatch.Draw(item.texture,
-                      new Rectangle((int)(item.position.X - Camera2D.Instance.westScreenEdge()*speed), 720 - item.texture.Height, item.texture.Width, item.texture.Height),
+                      new Rectangle((int)(item.position.X - Camera2D.Instance.westScreenEdge()*speed), Camera2D.screenHeight - item.texture.Height, item.texture.Width, item.texture.Height),
                       null,
                       Color.White,
                       0f,

@@ -38,7 +38,7 @@ namespace AlvaTec
             {
                 // ReverseAt is a fraction of a 720-pixel height: 0.5 means Y > 360. A value of 0
                 // or less turns the check off.
-                if ((location.Y / 720) > baddy.ReverseAt)
+                if ((location.Y / DataCarrier.ScreenHeight) > baddy.ReverseAt)
                 {
                     direction.Y = -direction.Y;
                 }

@@ -40,7 +40,7 @@ namespace AlvaTec
             {
                 // Threshold as a share of 720 pixels: ReverseAt 0.75 means Y > 540. Values of 0 or
                 // less disable the check.
-                if ((location.Y / 720) > baddy.ReverseAt)
+                if ((location.Y / DataCarrier.ScreenHeight) > baddy.ReverseAt)
                 {
                     this.direction.Y = -direction.Y;
                 }

@@ -31,8 +31,8 @@ namespace AlvaTec
             animationLoop = theTex;
 
             // Assumes a 1280x720 screen. The horse starts at x 160, y 360.
-            center.X = 1280 / 2;
-            center.Y = 720 / 2;
+            center.X = Camera2D.screenWidth / 2;
+            center.Y = Camera2D.screenHeight / 2;
             location.X = 160;
             location.Y = center.Y;
 
@@ -90,7 +90,7 @@ namespace AlvaTec
 
 
             // With a 100-px-tall texture, h = 670, so Y is held between 335 and 670.
-            float h = 720 - texture.Height / 2;
+            float h = Camera2D.screenHeight - texture.Height / 2;
 
             if (location.Y < h / 2)
             {
