@@ -12,7 +12,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// One test for each job in JOBS.md, started where the program starts it.
+    /// One test for each thing the game offers, started where the program starts it.
     /// </summary>
     [Collection("game")]
     public class JobTests

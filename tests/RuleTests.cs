@@ -14,7 +14,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The rules the jobs rest on, grouped by the part that holds them.
+    /// The rules that play and the menus rest on, grouped by the part that holds them.
     /// </summary>
     [Collection("game")]
     public class RuleTests
